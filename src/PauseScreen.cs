@@ -39,7 +39,7 @@ public class PauseScreen : MonoBehaviour
     /// Stored progress and the saved "Numbers" array are cleared before the scene reloads, so the
     /// new scene starts from level 1.
     /// </summary>
-    void Handle_ReplayButton()
+    public void Handle_ReplayButton()
     {
         DataManager.Score = 0;
         DataManager.MoveCount = 0;
