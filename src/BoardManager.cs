@@ -700,17 +700,25 @@ public class BoardManager : MonoBehaviour,IPointerDownHandler,IDragHandler,IPoin
         }
 
         PlayerPrefsX.SetIntArray("Numbers", numbers);
-        if(spawn.itemType == ItemType.BOMB)
+        // While a move resolves, and after the game ends, spawn is already in the ring: nextSpawn is
+        // the bubble that comes to the centre, and the one after it is not drawn yet.
+        Item current = spawned ? spawn : nextSpawn;
+        if(current.itemType == ItemType.BOMB)
         {
             DataManager.SpawnedBomb = true;
         }
         else
         {
             DataManager.SpawnedBomb = false;
-            DataManager.SpawnedNumber = spawn.value;
+            DataManager.SpawnedNumber = current.value;
         }
 
-        if (nextSpawn.itemType == ItemType.BOMB)
+        if (!spawned)
+        {
+            DataManager.NextSpawnedBomb = false;
+            DataManager.NextSpawnedNumber = GetNumber();
+        }
+        else if (nextSpawn.itemType == ItemType.BOMB)
         {
             DataManager.NextSpawnedBomb = true;
         }

@@ -194,6 +194,14 @@ public class GameTests
         Program.Start();
         Assert.Equal(ring, Ring);
         Assert.Equal(centre, (Board.spawn.value, Board.nextSpawn.value));
+
+        // Quit while a merge runs: the shot is saved in the ring only, and the next bubble is the centre.
+        Load(new[] { 2, 1, 9, 11 }, spawn: 1, next: 5);
+        ShootAfter(1);
+        Host.Quit();
+        Program.Start();
+        Assert.Equal(new[] { 2, 1, 1, 9, 11 }, Ring);
+        Assert.Equal(5, Board.spawn.value);
     }
 
     [Fact]
