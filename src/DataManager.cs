@@ -70,7 +70,7 @@ public class DataManager  {
                 return true;
             }
         }
-        set { PlayerPrefs.SetInt("SpawnedBomb", (value==true)?1:0); }
+        set { PlayerPrefs.SetInt("SpawnedBomb", value ? 1 : 0); }
     }
 
     public static int NextSpawnedNumber
@@ -92,7 +92,7 @@ public class DataManager  {
                 return true;
             }
         }
-        set { PlayerPrefs.SetInt("NSpawnedBomb", (value == true) ? 1 : 0); }
+        set { PlayerPrefs.SetInt("NSpawnedBomb", value ? 1 : 0); }
     }
 
     public static int FirstBombLevel
@@ -116,6 +116,6 @@ public class DataManager  {
                 return true;
             }
         }
-        set { PlayerPrefs.SetInt("TutorialCompleted", (value == true) ? 1 : 0); }
+        set { PlayerPrefs.SetInt("TutorialCompleted", value ? 1 : 0); }
     }
 }

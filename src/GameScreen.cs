@@ -27,7 +27,7 @@ public class GameScreen : MonoBehaviour
     {
         // Normalized time 0 restarts the opening clip from its first frame, even if it is already
         // playing.
-        rankAnimator.Play("rank_opening", -1, 0*1);
+        rankAnimator.Play("rank_opening", -1, 0f);
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ public class PauseScreen : MonoBehaviour
 
     private void OnEnable()
     {
-        animator.Play("paused_screen",-1,0*1);
+        animator.Play("paused_screen",-1,0f);
     }
 
     /// <summary>
@@ -69,7 +69,7 @@ public class PauseScreen : MonoBehaviour
 
     void Handle_PlayButton()
     {
-        animator.Play("paused_screen_closing",-1,0*1);
+        animator.Play("paused_screen_closing",-1,0f);
         // Waits for the closing clip before hiding. Deactivating the object also stops this
         // coroutine.
         StartCoroutine(ClosePanel());
