@@ -86,7 +86,7 @@ public class BoardManager : MonoBehaviour,IPointerDownHandler,IDragHandler,IPoin
         {
             for (int i = 0; i < numbers.Length; i++)
             {
-                Item item = Instantiate(itemPrefab, centerPoint.transform.position, Quaternion.identity, parent);
+                Item item = Instantiate(itemPrefab, centerPoint.position, Quaternion.identity, parent);
                 item.Load(i, numbers[i]);
                 boardItems.Add(item);
             }
@@ -143,7 +143,7 @@ public class BoardManager : MonoBehaviour,IPointerDownHandler,IDragHandler,IPoin
     private IEnumerator InitializeItem(int ind, float wfs)
     {
         yield return new WaitForSeconds(wfs);
-        Item item = Instantiate(itemPrefab, centerPoint.transform.position, Quaternion.identity, parent);
+        Item item = Instantiate(itemPrefab, centerPoint.position, Quaternion.identity, parent);
         item.Initialize(ind);
         // Items are added in coroutine order, so boardItems fills in index order only because each
         // delay is larger than the one before.
@@ -200,7 +200,7 @@ public class BoardManager : MonoBehaviour,IPointerDownHandler,IDragHandler,IPoin
     {
         if (!stop && eventData.pointerId == 0)
         {
-            aimPointer.gameObject.SetActive(true);
+            aimPointer.SetActive(true);
             // Look at the mouse cursor (getting the direction between the mouse and turret screenpoint and turning that into a euler angle)
             Vector2 lookDir = eventData.position - (Vector2)aimPointer.transform.position;
             float angle = Mathf.Atan2(lookDir.y, lookDir.x) * Mathf.Rad2Deg;
@@ -244,7 +244,7 @@ public class BoardManager : MonoBehaviour,IPointerDownHandler,IDragHandler,IPoin
 
                 MoveItem(closest[0].GetComponent<Item>().index, closest[1].GetComponent<Item>().index);
 
-                aimPointer.gameObject.SetActive(false);
+                aimPointer.SetActive(false);
 
             }
 
