@@ -25,7 +25,7 @@ public class BoardManager : MonoBehaviour,IPointerDownHandler,IDragHandler,IPoin
 
     public RadialLayout radialLayout;
     
-    private Transform[] enemies;
+    private Transform[] itemTransforms;
     public Item spawn;
     public Item nextSpawn;
     public GameObject aimPointer;
@@ -231,16 +231,16 @@ public class BoardManager : MonoBehaviour,IPointerDownHandler,IDragHandler,IPoin
 
                 // Rebuilt on every release, so the positions match the current ring. With fewer
                 // than two items, closest has under two entries and the indexing below throws.
-                enemies = new Transform[boardItems.Count];
+                itemTransforms = new Transform[boardItems.Count];
 
                 for (int i = 0; i < boardItems.Count; i++)
                 {
-                    enemies[i] = boardItems[i].transform;
+                    itemTransforms[i] = boardItems[i].transform;
                 }
 
                 Vector3 pos = eventData.position;
                 // get the two closest objects
-                Transform[] closest = enemies.OrderBy(t => (t.position - pos).sqrMagnitude).Take(2).ToArray();
+                Transform[] closest = itemTransforms.OrderBy(t => (t.position - pos).sqrMagnitude).Take(2).ToArray();
 
                 MoveItem(closest[0].GetComponent<Item>().index, closest[1].GetComponent<Item>().index);
 
